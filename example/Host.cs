@@ -60,12 +60,13 @@ public static class Host
 
     public static string Show()
     {
-        var shown = new StringBuilder("scene " + SceneManager.GetActiveScene().name + "\n");
+        var shown = new StringBuilder("scene " + SceneManager.GetActiveScene().name + ", time scale " + Time.timeScale + "\n");
         foreach (var part in Engine.SceneComponents())
         {
             if (part is Canvas canvas) shown.Append("canvas " + part.name + (canvas.enabled ? " on" : " off") + "\n");
             if (part is Text text) shown.Append(part.name + " = " + text.text.Replace("\r\n", " / ") + (text.enabled ? "" : "  (hidden)") + "\n");
             if (part is Image image) shown.Append(part.name + " image " + (image.sprite == null ? "none" : image.sprite.name) + "\n");
+            if (part is AudioSource audio) shown.Append(part.name + " audio " + (audio.isPlaying ? "playing" : "stopped") + ", pitch " + audio.pitch + "\n");
             if (part is Renderer renderer) shown.Append(part.name + " material " + renderer.material.name + "\n");
         }
         return shown.ToString();

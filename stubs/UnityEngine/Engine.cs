@@ -77,6 +77,7 @@ namespace UnityEngine
             frameCount = 0;
             Time.time = 0;
             Time.timeScale = 1;
+            Application.quitRequested = false;
             SceneManager.Reset();
         }
 
