@@ -272,7 +272,7 @@ public class MainMenu : MonoBehaviour
         }
 
 
-        if (int.Parse(datasheet.LoadMyPrefs("Bestscore")) >= 100000)
+        if (int.Parse(datasheet.LoadMyPrefs("Bestscore")) >= 100000 || int.Parse(datasheet.LoadScore("Mode2")) >= 100000 || int.Parse(datasheet.LoadScore("Mode3")) >= 100000 || int.Parse(datasheet.LoadScore("Mode4")) >= 100000)
         {
             Social.ReportProgress("YOUR_ACHIEVEMENT_ID_4", 100.0f, (bool success) =>
             {

@@ -168,3 +168,16 @@ public class MenuTests : Play
         Assert.Equal(new[] { "AudioTheme(Clone)" }, Array.ConvertAll(UnityEngine.Object.FindObjectsOfType<AudioSource>(), a => a.name));
     }
 }
+
+public class BestScoreAchievementTests : Play
+{
+    [Theory]
+    [InlineData("100000", true)]
+    [InlineData("99999", false)]
+    public void AModesBestOf100000ReportsTheAchievementOnLaunch(string best, bool reported)
+    {
+        datasheet.SaveScore("Mode3", best);
+        Launch();
+        Assert.Equal(reported, PlayGamesPlatform.Instance.achievements.ContainsKey("YOUR_ACHIEVEMENT_ID_4"));
+    }
+}
