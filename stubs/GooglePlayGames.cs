@@ -13,7 +13,6 @@ namespace GooglePlayGames
         public static bool DebugLogEnabled;
         public readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
         public readonly Dictionary<string, long> leaderboards = new Dictionary<string, long>();
-        public bool authenticated;
 
         public static void InitializeInstance(BasicApi.PlayGamesClientConfiguration configuration) { }
 
@@ -27,7 +26,6 @@ namespace GooglePlayGames
 
         public void Authenticate(Action<bool> callback)
         {
-            authenticated = true;
             callback(true);
         }
 

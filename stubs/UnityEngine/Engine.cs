@@ -16,7 +16,7 @@ namespace UnityEngine
         static readonly HashSet<MonoBehaviour> awoken = new HashSet<MonoBehaviour>();
         static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
-        public static int frameCount;
+        static int frameCount;
 
         public static IEnumerable<Component> SceneComponents()
         {

@@ -56,14 +56,12 @@ namespace UnityEngine
     public class GameObject : Object
     {
         public readonly List<Component> components = new List<Component>();
-        public readonly bool inScene;
         public bool kept;
 
         /// <summary>A new GameObject joins the loaded scene; the host passes inScene false for a prefab.</summary>
         public GameObject(string name, bool inScene = true)
         {
             this.name = name;
-            this.inScene = inScene;
             AddComponent<RectTransform>();
             if (inScene) Engine.objects.Add(this);
         }
