@@ -19,7 +19,7 @@ public class HexClick : MonoBehaviour
 
 	public void ReStart()
 	{
-		StopCoroutine(PointsDown());
+		StopAllCoroutines();
 		StartCoroutine(PointsDown());
 	}
 

@@ -18,7 +18,7 @@ public class Hexclick2 : MonoBehaviour
 
 	public void ReStart()
 	{
-		StopCoroutine(PointsDown());
+		StopAllCoroutines();
 		StartCoroutine(PointsDown());
 	}
 

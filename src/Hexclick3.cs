@@ -18,7 +18,7 @@ public class Hexclick3 : MonoBehaviour
 
 	public void ReStart()
 	{
-		StopCoroutine(PointsDown());
+		StopAllCoroutines();
 		StartCoroutine(PointsDown());
 	}
 

@@ -11,7 +11,8 @@ public class Mirror : MonoBehaviour {
      
     /// <summary>
     /// Negating the projection's x scale mirrors the image and reverses triangle winding, so
-    /// culling stays inverted until stop restores the projection and sets stoprender.
+    /// culling is inverted while this camera renders, until stop restores the projection and
+    /// sets stoprender.
     /// </summary>
     void OnPreCull() { 
         if (stop) {
@@ -36,7 +37,7 @@ public class Mirror : MonoBehaviour {
   
     void OnPostRender() {
         if (!stoprender) {
-            GL.invertCulling = true;
+            GL.invertCulling = false;
         } else {
             GL.invertCulling = false; 
         }

@@ -495,7 +495,7 @@ IEnumerator Booster() {
             float y = Random.value * 2.0f - 1.0f;
             x *= 4f * damper;
             y *= 4f * damper;
-            Camera.main.transform.position = new Vector3(originalCamPos.x+x,y,originalCamPos.z);
+            Camera.main.transform.position = new Vector3(originalCamPos.x+x,originalCamPos.y+y,originalCamPos.z);
             yield return null;
         }
         Camera.main.transform.position = originalCamPos;

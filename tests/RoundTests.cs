@@ -15,6 +15,7 @@ public class RoundTests : Play
         datasheet.SaveMyPrefs("Modes", "1,1,0,0,0,0,0,0");
         datasheet.SaveMyXP(xp);
         datasheet.SaveMyPrefs("Upgrades", upgrades);
+        Random.InitState(0);
         Launch();
         Run("StartGame", modeButton, "but10100", "wait 5");
         tiles = modeButton[4] - '0';
@@ -78,6 +79,11 @@ public class RoundTests : Play
         Assert.Same(mode.redmat, Cube(1));
         Assert.Equal("30", mode.score.text);
         Assert.Equal(time - 2, Timer, 0.15);
+
+        Run("wait 1", "tap hex1", "wait 0.1", "tap hex1", "wait 1");
+        SetNumbers(50, 80);
+        Run("wait 1");
+        Assert.InRange(int.Parse(Points(1).text), 44, 46);
     }
 
     [Fact]
@@ -142,6 +148,8 @@ public class RoundTests : Play
                 break;
             case 2:
                 Assert.Equal(inForce ? -1f : 1f, Camera.main.projectionMatrix[0, 0]);
+                Assert.False(GL.invertCulling);
+                Engine.Send(Camera.main.GetComponent<Mirror>(), "OnPreRender");
                 Assert.Equal(inForce, GL.invertCulling);
                 break;
             case 3:

@@ -124,6 +124,11 @@ namespace UnityEngine
         {
             Engine.coroutines.RemoveAll(c => c.routine == routine);
         }
+
+        public void StopAllCoroutines()
+        {
+            Engine.coroutines.RemoveAll(c => c.owner == this);
+        }
     }
 
     public class Coroutine
