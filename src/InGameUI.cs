@@ -98,16 +98,16 @@ public class InGameUI : MonoBehaviour
     /// </summary>
     IEnumerator MenuShow()
     {
-        float currentAngle = 0f;
+        float distance = 0f;
         while (true)
         {
             var step = 40f;
-            if (currentAngle + step > 426f)
+            if (distance + step > 426f)
             {
-                step = 426f - currentAngle; uilist.transform.localPosition = Vector3.MoveTowards(uilist.transform.localPosition, new Vector3(-35, 0f, 0), step);
+                step = 426f - distance; uilist.transform.localPosition = Vector3.MoveTowards(uilist.transform.localPosition, new Vector3(-35, 0f, 0), step);
                 break;
             }
-            currentAngle += step;
+            distance += step;
             uilist.transform.localPosition = Vector3.MoveTowards(uilist.transform.localPosition, new Vector3(-35, 0f, 0), step);
             yield return null;
         }
@@ -116,13 +116,13 @@ public class InGameUI : MonoBehaviour
 
      IEnumerator MenuHide()
     {
-        float currentAngle = 0f;
+        float distance = 0f;
         while (true)
         {
             var step = 40f;
-            if (currentAngle + step > 426f)
+            if (distance + step > 426f)
             {
-                step = 426f - currentAngle;
+                step = 426f - distance;
                 uilist.transform.localPosition = Vector3.MoveTowards(uilist.transform.localPosition, new Vector3(-35, 426f, 0), step);
                 pausecanv.enabled = false;
                 // Time resumes only after the slide finishes, so the game stays frozen while the
@@ -130,7 +130,7 @@ public class InGameUI : MonoBehaviour
                 Time.timeScale = lasttime;
                 break;
             }
-            currentAngle += step;
+            distance += step;
             uilist.transform.localPosition = Vector3.MoveTowards(uilist.transform.localPosition, new Vector3(-35, 426f, 0), step);
             yield return null;
         }

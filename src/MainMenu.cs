@@ -595,20 +595,19 @@ public class MainMenu : MonoBehaviour
     IEnumerator MenuShow(Canvas canv, RectTransform panel)
     {
         // Moves the panel 40 units per frame toward the origin, so its speed depends on frame
-        // rate. Since 426 = 10*40 + 26, the panel arrives on the 11th frame. currentAngle counts
-        // distance moved.
+        // rate. Since 426 = 10*40 + 26, the panel arrives on the 11th frame.
         canv.enabled = true;
-        float currentAngle = 0f;
+        float distance = 0f;
         while (true)
         {
             float step = 40;
-            if (currentAngle + step > 426)
+            if (distance + step > 426)
             {
-                step = 426 - currentAngle;
+                step = 426 - distance;
                 panel.transform.localPosition = Vector3.MoveTowards(panel.transform.localPosition, new Vector3(0f, 0f, 0f), step);
                 break;
             }
-            currentAngle += step;
+            distance += step;
             panel.transform.localPosition = Vector3.MoveTowards(panel.transform.localPosition, new Vector3(0f, 0f, 0f), step);
             yield return null;
         }
@@ -620,19 +619,19 @@ public class MainMenu : MonoBehaviour
     /// </summary>
     IEnumerator MenuHide(Canvas canv, RectTransform panel)
     {
-        float currentAngle = 0f;
+        float distance = 0f;
         while (true)
         {
             float step = 40;
-            if (currentAngle + step > 426)
+            if (distance + step > 426)
             {
-                step = 426 - currentAngle;
+                step = 426 - distance;
                 panel.transform.localPosition = Vector3.MoveTowards(panel.transform.localPosition, new Vector3(0f, 426, 0f), step);
                 canv.enabled = false;
                 Time.timeScale = 1;
                 break;
             }
-            currentAngle += step;
+            distance += step;
             panel.transform.localPosition = Vector3.MoveTowards(panel.transform.localPosition, new Vector3(0f, 426, 0f), step);
             yield return null;
         }
@@ -1006,22 +1005,22 @@ public class MainMenu : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
 
         menucanvas.enabled = false;
-        float currentAngle = 0f;
+        float distance = 0f;
         while (true)
         {
             // One unit per frame for 244 steps, so the fly-in lasts 244 frames, about 4 s at 60
             // fps.
             float step = 1;
-            if (currentAngle + step > 244)
+            if (distance + step > 244)
             {
-                step = 244 - currentAngle;
+                step = 244 - distance;
                 maincamera.transform.localPosition = Vector3.MoveTowards(maincamera.transform.localPosition, new Vector3(0f, 0f, 244), step);
                 cube.transform.localPosition = Vector3.MoveTowards(cube.transform.localPosition, new Vector3(0f, 0f, 170), step);
                 // Only now may the loaded scene replace this one.
                 ao.allowSceneActivation = true;
                 break;
             }
-            currentAngle += step;
+            distance += step;
             maincamera.transform.localPosition = Vector3.MoveTowards(maincamera.transform.localPosition, new Vector3(0f, 0f, 244), step);
             cube.transform.position = Vector3.MoveTowards(cube.transform.position, new Vector3(0f, 0f, 170), step);
             yield return null;

@@ -375,39 +375,39 @@ public void MainMenu() {
 
 /* Game end show*/
 IEnumerator MenuShow() {
-    float currentAngle = 0f;
+    float distance = 0f;
     if (ingameui.soundson) { 
         
         aleft.Play();
     }
     while (true) {
         float step = 40f;
-        if (currentAngle + step > 426f) {
-            step = 426f - currentAngle;
+        if (distance + step > 426f) {
+            step = 426f - distance;
             endlist.transform.localPosition = Vector3.MoveTowards(endlist.transform.localPosition, new Vector3(0f,0f,0f), step);
             break;
         }
-        currentAngle += step;
+        distance += step;
         endlist.transform.localPosition = Vector3.MoveTowards(endlist.transform.localPosition, new Vector3(0f,0f,0f), step);
         yield return null;
     }
 }
 /* Game end hide*/
 IEnumerator MenuHide() {
-    float currentAngle = 0f;
+    float distance = 0f;
     if (ingameui.soundson) {
         aright.Play();
     }
     while (true) {
         float step = 40f;
-        if (currentAngle + step > 426f) {
-            step = 426f - currentAngle;
+        if (distance + step > 426f) {
+            step = 426f - distance;
             endlist.transform.localPosition = Vector3.MoveTowards(endlist.transform.localPosition, new Vector3(0f,426f,0f), step);
             // The canvas is hidden only once the panel is back off screen.
             endcanv.enabled = false;
             break;
         }
-        currentAngle += step;
+        distance += step;
         endlist.transform.localPosition = Vector3.MoveTowards(endlist.transform.localPosition, new Vector3(0f,426f,0f), step);
         yield return null;
     }

@@ -398,19 +398,19 @@ public class Mode3_100 : MonoBehaviour
 	/// </summary>
 	IEnumerator MenuShow()
 	{
-		float currentAngle = 0f;
+		float distance = 0f;
 		if(ingameui.soundson)
 			aleft.Play();
 		while (true)
 		{
 			float step = 40f;
-			if (currentAngle + step >426f)
+			if (distance + step >426f)
 			{
-				step = 426f - currentAngle;
+				step = 426f - distance;
 				endlist.transform.localPosition = Vector3.MoveTowards(endlist.transform.localPosition, new Vector3(0, 0, 0), step);
 				break;
 			}
-			currentAngle += step;
+			distance += step;
 			endlist.transform.localPosition = Vector3.MoveTowards(endlist.transform.localPosition, new Vector3(0, 0, 0), step);
 			
 			yield return null;
@@ -423,20 +423,20 @@ public class Mode3_100 : MonoBehaviour
 	/// </summary>
 	IEnumerator MenuHide()
 	{
-		float currentAngle = 0f;
+		float distance = 0f;
 		if(ingameui.soundson)
 			aright.Play();
 		while (true)
 		{
 			float step = 40f;
-			if (currentAngle + step >426f)
+			if (distance + step >426f)
 			{
-				step = 426f - currentAngle;
+				step = 426f - distance;
 				endlist.transform.localPosition = Vector3.MoveTowards(endlist.transform.localPosition, new Vector3(0, 426, 0), step);
 				endcanv.enabled = false;
 				break;
 			}
-			currentAngle += step;
+			distance += step;
 			endlist.transform.localPosition = Vector3.MoveTowards(endlist.transform.localPosition, new Vector3(0, 426, 0), step);
 			
 			yield return null;

@@ -420,7 +420,7 @@ public class Mode4_100 : MonoBehaviour {
     }
 
     IEnumerator MenuShow() {
-        float currentAngle = 0;
+        float distance = 0;
         if (ingameui.soundson) {
             aleft.Play();
         }
@@ -428,12 +428,12 @@ public class Mode4_100 : MonoBehaviour {
             float step = 40;
             // 426 units at 40 per frame: ten full steps then 26, matching the parked height set in
             // Start.
-            if (currentAngle + step > 426) {
-                step = 426 - currentAngle;
+            if (distance + step > 426) {
+                step = 426 - distance;
                 endlist.transform.localPosition = Vector3.MoveTowards(endlist.transform.localPosition, new Vector3(0, 0, 0), step);
                 break;
             }
-            currentAngle += step;
+            distance += step;
             endlist.transform.localPosition = Vector3.MoveTowards(endlist.transform.localPosition, new Vector3(0, 0, 0), step);
             yield return null;
         }
@@ -441,20 +441,20 @@ public class Mode4_100 : MonoBehaviour {
     }
 
     IEnumerator MenuHide() {
-        float currentAngle = 0;
+        float distance = 0;
         if (ingameui.soundson) {
             aright.Play();
         }
         while (true) {
             float step = 40;
-            if (currentAngle + step > 426) {
-                step = 426 - currentAngle;
+            if (distance + step > 426) {
+                step = 426 - distance;
                 endlist.transform.localPosition = Vector3.MoveTowards(endlist.transform.localPosition, new Vector3(0, 426, 0), step);
                 // The end canvas is hidden only after the panel is fully out of view.
                 endcanv.enabled = false;
                 break;
             }
-            currentAngle += step;
+            distance += step;
             endlist.transform.localPosition = Vector3.MoveTowards(endlist.transform.localPosition, new Vector3(0, 426, 0), step);
             yield return null;
         }
