@@ -88,7 +88,7 @@ void Start () {
     uregress = int.Parse(uarray[5]);
     uplustime = int.Parse(uarray[6]);
     xppoints = int.Parse(datasheet.LoadMyXP());
-    counter = 20f+(float)utime;
+    counter = 20f+utime;
     combo = 0;
     combotext.enabled =false;
     // Any other Points value leaves minpoints, maxpoints and xpkoeff at zero, so both tiles show 0
@@ -119,8 +119,8 @@ void Start () {
             break;
     }
     // Each regress upgrade level adds 0.02, e.g. level 5 gives 0.1.
-    hex1.GetComponent<HexClick>().regress=0.02f*(float)uregress;
-    hex2.GetComponent<HexClick>().regress=0.02f*(float)uregress;
+    hex1.GetComponent<HexClick>().regress=0.02f*uregress;
+    hex2.GetComponent<HexClick>().regress=0.02f*uregress;
     points1.text = Random.Range(minpoints, maxpoints).ToString();
     points2.text = Random.Range(minpoints, maxpoints).ToString();
     endlist.transform.localPosition = new Vector3(0f,426f,0f);
@@ -156,11 +156,11 @@ if (stop) {
             agood.Play();
         }
         // A hit adds 1 second plus 5% per uplustime level, e.g. level 4 adds 1.2 seconds.
-        counter += 1f+1f*((float)uplustime*0.05f);
+        counter += 1f+1f*(uplustime*0.05f);
         // XP per hit is (1 + 0.1*uxp)*xpkoeff, e.g. uxp 2 on 100-500 gives 1.8. gamexp keeps only
         // this round's share for DoubleXP.
-        xppoints+=(1f+0.1f*(float)uxp)*xpkoeff;
-        gamexp+=(1f+0.1f*(float)uxp)*xpkoeff;
+        xppoints+=(1f+0.1f*uxp)*xpkoeff;
+        gamexp+=(1f+0.1f*uxp)*xpkoeff;
         combo++;
         timer.text = System.Math.Round(counter,1).ToString();
         // Needs an active object named hexname plus "cube".
@@ -170,14 +170,14 @@ if (stop) {
             combotext.enabled = true;
             // From combo 5 each combo step and each uscore level add 10% of the tapped value, e.g.
             // 200 with combo 6 and uscore 2 gives 200+120+40 = 360.
-            score.text = (int.Parse(score.text)+clickedpoints+Mathf.RoundToInt(clickedpoints*0.1f*(float)combo)+Mathf.RoundToInt(clickedpoints*0.1f*(float)uscore)).ToString();
+            score.text = (int.Parse(score.text)+clickedpoints+Mathf.RoundToInt(clickedpoints*0.1f*combo)+Mathf.RoundToInt(clickedpoints*0.1f*uscore)).ToString();
             
             if (combo >= 50) {
                 // Reported at 100 percent again on every hit while combo is 50 or more.
                 Social.ReportProgress("ACHIEVEMENT_ID_PLACEHOLDER", 100, (bool success) => {});
             }
         } else {  
-            score.text = (int.Parse(score.text)+clickedpoints+Mathf.RoundToInt(clickedpoints*0.1f*(float)uscore)).ToString();
+            score.text = (int.Parse(score.text)+clickedpoints+Mathf.RoundToInt(clickedpoints*0.1f*uscore)).ToString();
         }
         
         stop = false;
@@ -188,13 +188,13 @@ if (stop) {
         GameObject.Find(hexname+"cube").GetComponent<Renderer>().material = redmat;
         // A miss subtracts the tapped value less 5% per uerscore level, e.g. 300 with uerscore 4
         // takes 240. The score is then floored at 0.
-        score.text = (int.Parse(score.text)-clickedpoints+Mathf.RoundToInt(clickedpoints*0.05f*(float)uerscore)).ToString();
+        score.text = (int.Parse(score.text)-clickedpoints+Mathf.RoundToInt(clickedpoints*0.05f*uerscore)).ToString();
         if (int.Parse(score.text) < 0) {
             score.text = "0";
         }
         // The penalty is 2 seconds less 0.05 per uertime level, e.g. level 10 gives 1.5. The
         // counter may go negative, and the next frame ends the round.
-        counter -= 2f - 1f*((float)uertime*0.05f);
+        counter -= 2f - 1f*(uertime*0.05f);
         combo = 0;
         combotext.enabled = false;
         timer.text = System.Math.Round(counter,1).ToString();

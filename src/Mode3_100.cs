@@ -380,8 +380,7 @@ public class Mode3_100 : MonoBehaviour
 		Time.timeScale = 1;
 		GameObject.Find("AudioTheme(Clone)").GetComponent<AudioSource>().pitch = Time.timeScale;
 		// Range(0,2) returns 0 or 1, so the video is tried on half of the exits.
-		var x= UnityEngine.Random.Range(0,2);
-		if (x == 0)
+		if (UnityEngine.Random.Range(0,2) == 0)
 		{
 			if(!Advertisement.isInitialized)
 				Advertisement.Initialize("YOUR_GAME_ID");
