@@ -119,12 +119,6 @@ namespace UnityEngine
             return StartCoroutine((IEnumerator)method.Invoke(this, null));
         }
 
-        /// <summary>Stops that very enumerator only; a fresh enumerator of the same method stops nothing.</summary>
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Engine.coroutines.RemoveAll(c => c.routine == routine);
-        }
-
         public void StopAllCoroutines()
         {
             Engine.coroutines.RemoveAll(c => c.owner == this);
